@@ -38,6 +38,7 @@ public class GridControl : Singleton<GridControl> {
 	public Text lb_time;
 	public Text lb_round;
 	int nCount_Time;
+	int nStart_Time;
 	int nCount_Score;
 	public static int level = 0;
 
@@ -131,6 +132,7 @@ public class GridControl : Singleton<GridControl> {
 	public void UpdateInfo(){
 		lb_round.text = (level+1)+"";
 		nCount_Time = 300-(level-1)*5;
+		nStart_Time = nCount_Time;
 		ShowTime();
 		lb_score.text = nCount_Score+"";
 	}
@@ -187,11 +189,11 @@ public class GridControl : Singleton<GridControl> {
 	IEnumerator LateShowWin(){
 		yield return new WaitForSeconds(1);
 		int numstar = 0;
-		if(nCount_Time > nCount_Time*8/10){
+		if(nCount_Time > nStart_Time*8/10){
 			numstar = 3;
-		}else if(nCount_Time > nCount_Time*6/10){
+		}else if(nCount_Time > nStart_Time*6/10){
 			numstar = 2;
-		}else if(nCount_Time > nCount_Time*2/10){
+		}else if(nCount_Time > nStart_Time*2/10){
 			numstar = 1;
 		}
 		
