@@ -39,8 +39,12 @@ public class GameTests {
 		return false;
 	}
 
-	void Win() {
+	void Solve() {
 		Assert.True(Solve(0, 3, new HashSet<int> { 0 }));
+	}
+
+	void Win() {
+		Solve();
 		grid.XaNuoc();
 		Assert.True(grid.isWin);
 	}
@@ -89,7 +93,7 @@ public class GameTests {
 
 	[Fact]
 	public void WaterLostShowsThePanelCountStepsLater() {
-		Assert.True(Solve(0, 3, new HashSet<int> { 0 }));
+		Solve();
 		grid.ClickItem(44); // the goal, step 9 of the path, now faces away
 		grid.XaNuoc();
 		Assert.True(grid.isGameOver);
@@ -157,7 +161,7 @@ public class GameTests {
 
 	[Fact]
 	public void ReplayLaysTheSameLevelAnew() {
-		Assert.True(Solve(0, 3, new HashSet<int> { 0 }));
+		Solve();
 		grid.ClickItem(44);
 		grid.XaNuoc();
 		Program.Wait(2);
