@@ -100,6 +100,7 @@ public class GridControl : Singleton<GridControl> {
 			if(nCount_Time < 0 ){
 				endPanel.Endgame(0);
 				isGameOver = true;
+				stopCountTime = true;
 			}
 		}
 		}
@@ -173,8 +174,9 @@ public class GridControl : Singleton<GridControl> {
 					lb_score.text = nCount_Score+"";
 				}else{
 				}
-				if( myFlow < 0 || myFlow >= itemList.Count ){
+				if( !end && (myFlow < 0 || myFlow >= itemList.Count) ){
 					end = true;
+					isGameOver = true;
 					StartCoroutine(LateShowLoose(count));
 					Debug.Log("game over");
 				}

@@ -108,6 +108,21 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void WaterOffTheBoardEndsTheGameOnce() {
+		foreach(var want in new Dictionary<int, int> { { 0, 1 }, { 1, 1 }, { 2, 3 } }){
+			while(grid.itemList[want.Key].turn != want.Value){
+				grid.ClickItem(want.Key);
+			}
+		}
+		grid.XaNuoc(); // the corner on tile 2 opens left and up, off the board
+		Assert.True(grid.isGameOver);
+		grid.XaNuoc();
+		Assert.Equal(1, Played("game over"));
+		Program.Wait(1);
+		Assert.Equal("The water is lost!", grid.endPanel.lb_message.text);
+	}
+
+	[Fact]
 	public void ClockRunsOutBelowZero() {
 		Program.Wait(1);
 		Assert.Equal("5:04", grid.lb_time.text);
@@ -116,6 +131,9 @@ public class GameTests {
 		Program.Wait(1);
 		Assert.True(grid.isGameOver);
 		Assert.Equal("Time is up!", grid.endPanel.lb_message.text);
+		string shown = grid.lb_time.text;
+		Program.Wait(2);
+		Assert.Equal(shown, grid.lb_time.text);
 	}
 
 	[Fact]
