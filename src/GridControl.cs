@@ -60,9 +60,9 @@ public class GridControl : Singleton<GridControl> {
 			item.SetActive(true);
 			
 			item.GetComponent<RectTransform>().localPosition = new Vector3(x0 + (i%8)*107 , y0 - (i/8) *107  , 0);
-			GridItem gridControl = item.GetComponent<GridItem>();
-			gridControl.id = i;
-			itemList.Add(gridControl);
+			GridItem gridItem = item.GetComponent<GridItem>();
+			gridItem.id = i;
+			itemList.Add(gridItem);
 
 			GameObject spri =  Instantiate(itemPipeSprite) as GameObject;
 			
@@ -73,7 +73,7 @@ public class GridControl : Singleton<GridControl> {
 		
 			itemParent.Add(spri);
 			
-			gridControl.myParentSprite = spri.transform;
+			gridItem.myParentSprite = spri.transform;
 		}
 		
 	}
@@ -138,9 +138,9 @@ public class GridControl : Singleton<GridControl> {
 		lb_score.text = nCount_Score+"";
 	}
 	public void ShowTime(){
-		int h = nCount_Time/60;
-		int m = nCount_Time%60;
-		lb_time.text = h+":"+(m>9?m+"":("0"+m));
+		int minutes = nCount_Time/60;
+		int seconds = nCount_Time%60;
+		lb_time.text = minutes+":"+(seconds>9?seconds+"":("0"+seconds));
 	}
 	public void Replay(){
 		Reset();
@@ -164,7 +164,7 @@ public class GridControl : Singleton<GridControl> {
 				if( res == -1 ){
 					end = true;
 					isGameOver = true;
-					StartCoroutine(LateShowLoose(count));	
+					StartCoroutine(LateShowLose(count));	
 					Debug.Log("game over");
 				}else if( res == 100 ){
 					end = true;
@@ -177,7 +177,7 @@ public class GridControl : Singleton<GridControl> {
 				if( !end && (myFlow < 0 || myFlow >= itemList.Count) ){
 					end = true;
 					isGameOver = true;
-					StartCoroutine(LateShowLoose(count));
+					StartCoroutine(LateShowLose(count));
 					Debug.Log("game over");
 				}
 
@@ -204,7 +204,7 @@ public class GridControl : Singleton<GridControl> {
 		UserInfo.Instance.SetMapInfo(level , numstar);
 		Debug.Log("WINNNNNNNN"); 
 	}
-    IEnumerator LateShowLoose(int count ){
+    IEnumerator LateShowLose(int count ){
 		yield return new WaitForSeconds(count*0.12f);
 		endPanel.Endgame(1);
 		Debug.Log("GameOver"); 
@@ -227,16 +227,15 @@ public class GridControl : Singleton<GridControl> {
 		string map = Map.MapLevel[level];
 		Debug.Log(level);
 		string[] tokens = map.Split(new[] { "," }, System.StringSplitOptions.None);
-		int column = tokens.Length/11;
-		for(int line = 0 ; line < column ; line ++ ){
+		int lines = tokens.Length/11;
+		for(int line = 0 ; line < lines ; line ++ ){
 			for(int index = 0  ; index < 11 ; index ++ ){
-				int aaa = line*11+index;
-				int type = int.Parse( tokens[aaa] );
+				int type = int.Parse( tokens[line*11+index] );
 				if(type != 0 ){
 					if(index > maxRightIndex){
 						maxRightIndex = index;
 					}
-					CreatePipeType(type , line*8 + aaa%11 );
+					CreatePipeType(type , line*8 + index );
 				}else{
 				}
 				
