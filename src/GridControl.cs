@@ -172,7 +172,6 @@ public class GridControl : Singleton<GridControl> {
 					
 					nCount_Score += nCount_Time*2;
 					lb_score.text = nCount_Score+"";
-				}else{
 				}
 				if( !end && (myFlow < 0 || myFlow >= itemList.Count) ){
 					end = true;
@@ -236,7 +235,6 @@ public class GridControl : Singleton<GridControl> {
 						maxRightIndex = index;
 					}
 					CreatePipeType(type , line*8 + index );
-				}else{
 				}
 				
 			}
