@@ -53,7 +53,7 @@ public class GridControl : Singleton<GridControl> {
 		
 		for(int i = 0 ; i < 6*8 ; i++){
 		
-			GameObject item =  Instantiate(itemPinpe) as GameObject;
+			GameObject item =  Instantiate(itemPinpe);
 			item.name = "pipe"+i;
 			item.transform.SetParent(transform);
 			item.transform.localScale = Vector3.one;
@@ -64,7 +64,7 @@ public class GridControl : Singleton<GridControl> {
 			gridItem.id = i;
 			itemList.Add(gridItem);
 
-			GameObject spri =  Instantiate(itemPipeSprite) as GameObject;
+			GameObject spri =  Instantiate(itemPipeSprite);
 			
 			spri.transform.parent = spriteGridParent;
 			spri.transform.localScale = Vector3.one;
@@ -242,7 +242,7 @@ public class GridControl : Singleton<GridControl> {
 	}
 	
 	public GameObject CreatePipeType(int type , int idParent) {
-		GameObject g =  Instantiate(pipeListObject[type-1]) as GameObject;
+		GameObject g =  Instantiate(pipeListObject[type-1]);
 		g.transform.parent = itemParent[idParent].transform;
 		g.transform.localScale = Vector3.one;
 		g.transform.localPosition = pipeListObject[type-1].transform.localPosition;

@@ -10,15 +10,15 @@ namespace UnityEngine {
 		public string name;
 		internal bool destroyed, kept;
 
-		public static Object Instantiate(Object original) {
-			GameObject from = (GameObject)original;
+		public static T Instantiate<T>(T original) where T : Object {
+			GameObject from = original as GameObject;
 			GameObject copy = new GameObject(from.name + "(Clone)");
 			copy.components.Clear();
 			foreach(Component c in from.components){
 				copy.components.Add(c.CopyTo(copy));
 			}
 			copy.SetActive(from.activeSelf);
-			return copy;
+			return copy as T;
 		}
 
 		public static void Destroy(Object obj) {
