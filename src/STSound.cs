@@ -54,7 +54,7 @@ float sound_9_time = 0;
 				go.AddComponent<AudioSource>();
 				go.AddComponent<STSound>();
 				_instance = go.GetComponent<STSound>();
-				GameObject.DontDestroyOnLoad(go.gameObject);
+				GameObject.DontDestroyOnLoad(go);
 			}
 
 			return _instance;
@@ -204,81 +204,81 @@ float sound_9_time = 0;
 	public void Play_sound_1__introbgm_(float time = -1){
 			if(time > 0 && Time.time - sound_1__introbgm__time < time){return;}
 			 sound_1__introbgm__time = Time.time;
-			PLayOneShot(_sound_1__introbgm_,-1);
+			PlayOneShot(_sound_1__introbgm_,-1);
 		}
 	public void Play_sound_2__bgsnd_(float time = -1){
 			if(time > 0 && Time.time - sound_2__bgsnd__time < time){return;}
 			 sound_2__bgsnd__time = Time.time;
-			PLayOneShot(_sound_2__bgsnd_,-1);
+			PlayOneShot(_sound_2__bgsnd_,-1);
 		}
 	public void Play_sound_39(float time = -1){
 			if(time > 0 && Time.time - sound_39_time < time){return;}
 			 sound_39_time = Time.time;
-			PLayOneShot(_sound_39,-1);
+			PlayOneShot(_sound_39,-1);
 		}
 	public void Play_sound_4__theme_(float time = -1){
 			if(time > 0 && Time.time - sound_4__theme__time < time){return;}
 			 sound_4__theme__time = Time.time;
-			PLayOneShot(_sound_4__theme_,-1);
+			PlayOneShot(_sound_4__theme_,-1);
 		}
 	public void Play_sound_412(float time = -1){
 			if(time > 0 && Time.time - sound_412_time < time){return;}
 			 sound_412_time = Time.time;
-			PLayOneShot(_sound_412,-1);
+			PlayOneShot(_sound_412,-1);
 		}
 	public void Play_sound_56(float time = -1){
 			if(time > 0 && Time.time - sound_56_time < time){return;}
 			 sound_56_time = Time.time;
-			PLayOneShot(_sound_56,-1);
+			PlayOneShot(_sound_56,-1);
 		}
 	public void Play_sound_78(float time = -1){
 			if(time > 0 && Time.time - sound_78_time < time){return;}
 			 sound_78_time = Time.time;
-			PLayOneShot(_sound_78,-1);
+			PlayOneShot(_sound_78,-1);
 		}
 	public void Play_sound_79(float time = -1){
 			if(time > 0 && Time.time - sound_79_time < time){return;}
 			 sound_79_time = Time.time;
-			PLayOneShot(_sound_79,-1);
+			PlayOneShot(_sound_79,-1);
 		}
 	public void Play_sound_8(float time = -1){
 			if(time > 0 && Time.time - sound_8_time < time){return;}
 			 sound_8_time = Time.time;
-			PLayOneShot(_sound_8,-1);
+			PlayOneShot(_sound_8,-1);
 		}
 	public void Play_sound_84(float time = -1){
 			if(time > 0 && Time.time - sound_84_time < time){return;}
 			 sound_84_time = Time.time;
-			PLayOneShot(_sound_84,-1);
+			PlayOneShot(_sound_84,-1);
 		}
 	public void Play_sound_85(float time = -1){
 			if(time > 0 && Time.time - sound_85_time < time){return;}
 			 sound_85_time = Time.time;
-			PLayOneShot(_sound_85,-1);
+			PlayOneShot(_sound_85,-1);
 		}
 	public void Play_sound_3__spin_(float time = -1){
 			if(time > 0 && Time.time - sound_3__spin__time < time){return;}
 			 sound_3__spin__time = Time.time;
-			PLayOneShot(_sound_3__spin_,-1);
+			PlayOneShot(_sound_3__spin_,-1);
 		}
 	public void Play_sound_5__swing_(float time = -1){
 			if(time > 0 && Time.time - sound_5__swing__time < time){return;}
 			 sound_5__swing__time = Time.time;
-			PLayOneShot(_sound_5__swing_,-1);
+			PlayOneShot(_sound_5__swing_,-1);
 		}
 	public void Play_sound_77(float time = -1){
 			if(time > 0 && Time.time - sound_77_time < time){return;}
 			 sound_77_time = Time.time;
-			PLayOneShot(_sound_77,-1);
+			PlayOneShot(_sound_77,-1);
 		}
 	public void Play_sound_9(float time = -1){
 			if(time > 0 && Time.time - sound_9_time < time){return;}
 			 sound_9_time = Time.time;
-			PLayOneShot(_sound_9,-1);
+			PlayOneShot(_sound_9,-1);
 		}
 	
 
-	public void PLayOneShot(AudioClip c , float delta_time = -1){
+	public void PlayOneShot(AudioClip c , float delta_time = -1){
 		if(audio == null){
 			audio = GetComponent<AudioSource>();
 		}
@@ -321,13 +321,13 @@ float sound_9_time = 0;
 					
 
                        currentloop=sound;
-                       StartCoroutine(singgleloop(time));
+                       StartCoroutine(singleLoop(time));
 	  }
 	}
-	IEnumerator singgleloop(float time )
+	IEnumerator singleLoop(float time )
 	{
-		PLayOneShot(currentloop);
+		PlayOneShot(currentloop);
 	    yield return new WaitForSeconds(time);
-	    StartCoroutine(singgleloop(time)); 
+	    StartCoroutine(singleLoop(time)); 
 	}
 }
